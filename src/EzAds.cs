@@ -130,7 +130,7 @@ public class EzAds
 		{
 			sources += source + ",";
 		}
-		Debug.Log("ShowRewardedVideo: " + sources.TrimEnd(','));
+		Debug.Log("ShowInterstitial: " + sources.TrimEnd(','));
 
 		foreach (var source in EzAds.interstitialSources)
 		{

@@ -1,5 +1,3 @@
-using DG.Tweening;
-using SWS;
 using System.Collections.Generic;
 using UnityEngine;
 

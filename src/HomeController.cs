@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public class HomeController : MonoBehaviour
 {
@@ -27,5 +28,14 @@ public class HomeController : MonoBehaviour
     /// </summary>
     public void OpenShop()
     {
+        Panel.Open("ShopPanel");
+    }
+
+    /// <summary>
+    /// 开始游戏
+    /// </summary>
+    public void StartGame()
+    {
+        SceneManager.LoadScene("Game");
     }
 }

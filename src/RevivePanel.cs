@@ -1,6 +1,4 @@
-using HedgehogTeam.EasyTouch;
 using UnityEngine;
-using UnityEngine.Advertisements;
 
 public class RevivePanel : Panel
 {

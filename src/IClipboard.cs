@@ -1,0 +1,5 @@
+public interface IClipboard
+{
+    void SetText(string text);
+    string GetText();
+}

@@ -1,0 +1,18 @@
+// Stand-in for the Google Analytics plug-in (GoogleAnalyticsV4): each hit is written to the log;
+// no server.
+using UnityEngine;
+
+public class GoogleAnalyticsV4
+{
+    public static GoogleAnalyticsV4 instance = new GoogleAnalyticsV4();
+
+    public void LogScreen(string title)
+    {
+        Debug.Log("Analytics screen: " + title);
+    }
+
+    public void LogEvent(string category, string action, string label, long value)
+    {
+        Debug.Log("Analytics event: " + category + "/" + action + "/" + label + "/" + value);
+    }
+}
