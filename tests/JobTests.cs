@@ -136,6 +136,7 @@ public class JobTests : GameTest
         Survive(game, () => Streets(game).Contains("Transition Map1Block0 Map1Block1"), 3000);
         Assert.DoesNotContain("Map1", Streets(game).Split("Transition")[0]);
         Assert.InRange(game.streetParent.childCount, 3, 10);
+        Survive(game, () => Streets(game).Contains("Transition Map0"), 3000);
     }
 
     [Fact]

@@ -73,7 +73,7 @@ public class LibraryTests : GameTest
         Frames(6);
         Assert.Equal(-5, line.transform.localPosition.y, 0.1);
         shake.Stop();
-        Frames(3);
+        Frames(4);
         Assert.Equal(0, line.transform.localPosition.y);
     }
 }
