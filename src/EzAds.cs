@@ -55,17 +55,17 @@ public class EzAds
 			EzAds.rewardedVideoSources = new List<string>(rewardedVideoSources);
 		}
 
-		// Built from the parameter arrays; each name appears once so its network is initialized
+		// Built from the lists in use; each name appears once so its network is initialized
 		// once.
 		totalSources = new HashSet<string>();
-		foreach (var s in interstitialSources)
+		foreach (var s in EzAds.interstitialSources)
 		{
 			if (!totalSources.Contains(s))
 			{
 				totalSources.Add(s);
 			}
 		}
-		foreach (var s in rewardedVideoSources)
+		foreach (var s in EzAds.rewardedVideoSources)
 		{
 			if (!totalSources.Contains(s))
 			{

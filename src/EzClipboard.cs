@@ -7,12 +7,12 @@ using UnityEngine;
 public class EzClipboard {
     private static IClipboard _clipboard;
     /// <summary>
-    /// Created on first use; always the Android implementation.
+    /// Created on first use; the editor's in the editor, else the Android implementation.
     /// </summary>
     static IClipboard clipboard {
         get {
             if (_clipboard==null) {
-                _clipboard = new AndroidClipboard();
+                _clipboard = Application.isEditor ? (IClipboard)new EditorClipboard() : new AndroidClipboard();
             }
             return _clipboard;
         }

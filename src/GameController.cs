@@ -419,11 +419,10 @@ public class GameController : MonoBehaviour
         {
             LoverCount = 0;
             Coins coins = CoinSpawns.instance.Create();
-            coins.transform.position.NewY(firstLoversPositionY + Mathf.Max(loversMinDistance, loversDistance - distanceDecline * loversCount));
+            coins.transform.position = coins.transform.position.NewY(firstLoversPositionY + Mathf.Max(loversMinDistance, loversDistance - distanceDecline * loversCount));
             CoinsList.Add(coins);
-            // This assignment overwrites the position set above, so each coin row is placed at the
-            // fixed point (0, 11, 11).
-            coins.gameObject.transform.position = new Vector3(0, 11f, 11f);
+            // Centred at depth 11, keeping the row's Y above.
+            coins.gameObject.transform.position = new Vector3(0, coins.transform.position.y, 11f);
             lastTopIsLover = false;
             lastTopIsCoins = true;
         }

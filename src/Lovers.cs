@@ -38,6 +38,9 @@ public class Lovers : MonoBehaviour
         // 设置属性
         item.localPosition = localPosition;
         item.index = index;
+        // The engine runs Start only on first use, so a reused couple takes its new index's speed
+        // and side here.
+        item.Start();
         return item;
     }
 

@@ -26,8 +26,7 @@ public class Shake : MonoBehaviour
 
     public void Stop()
     {
-        // iTween.Stop with no arguments stops every tween in the scene, not just this one.
-        iTween.Stop();
+        iTween.Stop(gameObject);
         transform.localPosition = Vector3.zero;
     }
 

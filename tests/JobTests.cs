@@ -143,6 +143,8 @@ public class JobTests : GameTest
     public void TouchingACoinRowCountsACoin()
     {
         var game = Play();
+        Survive(game, () => Object.FindObjectOfType<Coins>() != null);
+        Assert.True(Object.FindObjectOfType<Coins>().transform.position.y > game.firstLoversPositionY);
         Survive(game, () => GameManager.instance.Coin > 0);
         Assert.True(game.score >= 8);
         Assert.Equal(GameManager.instance.Coin, GameManager.instance.CurrentGameGetCoin);

@@ -19,21 +19,11 @@ public class LibraryTests : GameTest
     }
 
     [Fact]
-    public void EzClipboardKeepsTextIgnoresEmptyTextAndLogsFailures()
+    public void EzClipboardKeepsTextAndIgnoresEmptyText()
     {
         EzClipboard.SetText("hello");
         EzClipboard.SetText("");
         Assert.Equal("hello", EzClipboard.GetText());
-        var activity = com.unity3d.player.UnityPlayer.currentActivity;
-        com.unity3d.player.UnityPlayer.currentActivity = null;
-        try
-        {
-            Assert.Contains("Failed to get text", Log(() => Assert.Equal("", EzClipboard.GetText())));
-        }
-        finally
-        {
-            com.unity3d.player.UnityPlayer.currentActivity = activity;
-        }
     }
 
     [Fact]
@@ -72,8 +62,11 @@ public class LibraryTests : GameTest
         Assert.Equal(5, line.transform.localPosition.y, 0.1);
         Frames(6);
         Assert.Equal(-5, line.transform.localPosition.y, 0.1);
+        var other = new GameObject("Other");
+        iTween.MoveBy(other, iTween.Hash("amount", new Vector3(10, 0), "time", 1f));
         shake.Stop();
         Frames(4);
         Assert.Equal(0, line.transform.localPosition.y);
+        Assert.True(other.transform.localPosition.x > 0);
     }
 }

@@ -39,6 +39,10 @@ public class RuleTests : GameTest
         game.Continue();
         Frames(1);
         Assert.Equal(98.5f, slow.center.x, 0.01f);
+        slow.Recycle();
+        Assert.Same(slow, Lovers.Create(game.loversParent, new Vector3(-100, 0), 200));
+        Frames(1);
+        Assert.Equal(-98f, slow.center.x, 0.01f);
     }
 
     [Fact]
