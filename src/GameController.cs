@@ -404,7 +404,7 @@ public class GameController : MonoBehaviour
     {
         // Random.Range on ints excludes the upper bound, so with LoverToCointCount 10 the limit is
         // 9 or 10.
-        if (LoverCount < (int)(UnityEngine.Random.Range(LoverToCointCount - 1, LoverToCointCount + 1)))
+        if (LoverCount < Random.Range(LoverToCointCount - 1, LoverToCointCount + 1))
         {
             LoverCount++;
             Lovers lovers = Lovers.Create(loversParent, new Vector3(Random.Range(loversMinX, loversMaxX), createLoversY), loversCount++);

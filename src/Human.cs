@@ -33,7 +33,7 @@ public class Human : MonoBehaviour
         {
             // Local position is treated as the centre, so the pivot must be centred for the
             // distance checks to work.
-            return (Vector2)transform.localPosition;
+            return transform.localPosition;
         }
     }
 

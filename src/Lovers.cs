@@ -111,7 +111,7 @@ public class Lovers : MonoBehaviour
     {
         get
         {
-            return (Vector2)transform.localPosition;
+            return transform.localPosition;
         }
     }
 

@@ -32,7 +32,7 @@ public class PlayerController : MonoBehaviour
     {
         get
         {
-            return (Vector2)transform.localPosition;
+            return transform.localPosition;
         }
     }
 

@@ -61,7 +61,7 @@ public class PlayerSkinItem : MonoBehaviour
         this.Skin = Skin;
         this.Price = Price;
         this.Name = Name;
-        RuntimeAnimatorController newController = (RuntimeAnimatorController)UnityEngine.Resources.Load("Animators/" + Skin);
+        RuntimeAnimatorController newController = (RuntimeAnimatorController)Resources.Load("Animators/" + Skin);
         var playerVisual = transform.Find("Skin").gameObject;
         playerVisual.GetComponent<Animator>().runtimeAnimatorController = newController;
         // Localisation keys count from 1, so ID 0 uses "SkinName1".
