@@ -38,9 +38,9 @@ public class GameController : MonoBehaviour
         }
 
 
-        public Strees(int index)
+        public Strees(int length)
         {
-            Array = new Street[index];
+            Array = new Street[length];
         }
 
         /// <summary>
@@ -72,21 +72,21 @@ public class GameController : MonoBehaviour
             if (isExcessiveStreet) return excessiveStreet;
 
             // 一个地图一个地图的，因为带有故事情节 所以需要播放完一个地图再到下一个地图
-            if (index != 0)
+            if (mapIndex != 0)
             {
                 // 没有地图块了，则从第一块重新开始
-                if (mapBlockIndex >= streetPrefabs[index].Array.Length)
+                if (mapBlockIndex >= streetPrefabs[mapIndex].Array.Length)
                 {
                     // Story maps play their blocks in order and loop back to the first once every
                     // block has been used.
                     mapBlockIndex = 0;
                 }
-                Street street = streetPrefabs[index].Array[mapBlockIndex];
+                Street street = streetPrefabs[mapIndex].Array[mapBlockIndex];
                 mapBlockIndex++;
                 return street;
             }
             // Map 0 has no story order, so any of its blocks may come next, repeats included.
-            return streetPrefabs[index].Array[Random.Range(0, streetPrefabs[index].Array.Length)];
+            return streetPrefabs[mapIndex].Array[Random.Range(0, streetPrefabs[mapIndex].Array.Length)];
         }
     }
 
@@ -201,15 +201,15 @@ public class GameController : MonoBehaviour
     public float loversMoveXMaxSpeed;
     
 
-    //index,用于管理地图预设
-    private int index = 0;
+    //mapIndex,用于管理地图预设
+    private int mapIndex = 0;
     private int mapBlockIndex = 0;
 
 
     /// <summary>
     /// 地图生成计时
     /// </summary>
-    private float GameCount = 0;
+    private float mapTimer = 0;
 
     /// <summary>
     /// 更换新地图时间
@@ -235,7 +235,7 @@ public class GameController : MonoBehaviour
     /// Target run of couples between coin rows; the random test in CreateLoversOrCoin places a coin
     /// after roughly 9 or 10 couples.
     /// </summary>
-    private int LoverToCointCount = 10;
+    private int LoverToCoinCount = 10;
 
     private bool isExcessiveStreet;
     bool lastTopIsLover;
@@ -360,7 +360,7 @@ public class GameController : MonoBehaviour
     void InitStreet()
     {
         // Starts on map 0, whose blocks are drawn at random.
-        index = 0;
+        mapIndex = 0;
         // 第一个道路和第二个道路
         for (int i = 0; i < 2; i++)
         {
@@ -402,11 +402,11 @@ public class GameController : MonoBehaviour
     /// </summary>
     void CreateLoversOrCoin()
     {
-        // Random.Range on ints excludes the upper bound, so with LoverToCointCount 10 the limit is
+        // Random.Range on ints excludes the upper bound, so with LoverToCoinCount 10 the limit is
         // 9 or 10.
-        if (LoverCount < Random.Range(LoverToCointCount - 1, LoverToCointCount + 1))
+        if (loversSinceCoins < Random.Range(LoverToCoinCount - 1, LoverToCoinCount + 1))
         {
-            LoverCount++;
+            loversSinceCoins++;
             Lovers lovers = Lovers.Create(loversParent, new Vector3(Random.Range(loversMinX, loversMaxX), createLoversY), loversCount++);
             loversList.Add(lovers);
             // Spacing shrinks by distanceDecline per couple but never below loversMinDistance; for
@@ -417,7 +417,7 @@ public class GameController : MonoBehaviour
         }
         else
         {
-            LoverCount = 0;
+            loversSinceCoins = 0;
             Coins coins = CoinSpawns.instance.Create();
             coins.transform.position = coins.transform.position.NewY(firstLoversPositionY + Mathf.Max(loversMinDistance, loversDistance - distanceDecline * loversCount));
             CoinsList.Add(coins);
@@ -438,23 +438,23 @@ public class GameController : MonoBehaviour
     void Update()
     {
 
-        // Every changeStreetSkinTime seconds of unscaled play the next map starts from its first
+        // Every changeStreetSkinTime seconds of game time the next map starts from its first
         // block, with one transition street between.
-        if (GameCount > changeStreetSkinTime)
+        if (mapTimer > changeStreetSkinTime)
         {
-            index++;
+            mapIndex++;
             mapBlockIndex = 0;
             isExcessiveStreet = true;
-            GameCount = 0;
-            if (index >= streetPrefabs.Length)
+            mapTimer = 0;
+            if (mapIndex >= streetPrefabs.Length)
             {
-                index = 0;
+                mapIndex = 0;
             }
         }
 
         // Uses scaled deltaTime, so time runs twice as fast during revive (timeScale 2) and stops
         // while paused.
-        GameCount += Time.deltaTime;
+        mapTimer += Time.deltaTime;
 
         //更新生成
         // 没有超出屏幕范围
@@ -641,5 +641,5 @@ public class GameController : MonoBehaviour
 
 
 
-    int LoverCount = 0;
+    int loversSinceCoins = 0;
 }
