@@ -3,7 +3,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules the jobs rest on.</summary>
+/// <summary>The rules that play rests on.</summary>
 public class RuleTests : GameTest
 {
     [Fact]

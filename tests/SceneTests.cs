@@ -4,8 +4,8 @@ using UnityEngine.UI;
 using Xunit;
 using Status = GameController.GameStatus;
 
-/// <summary>One test a job, through the scenes the program builds.</summary>
-public class JobTests : GameTest
+/// <summary>What the game does, through the scenes the program builds.</summary>
+public class SceneTests : GameTest
 {
     [Fact]
     public void SplashGoesHomeKeepingTheGameManager()
